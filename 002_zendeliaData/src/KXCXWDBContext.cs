@@ -58,9 +58,6 @@ namespace zendelia.Data
 
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
-            // Removing this convention stops Entity Framework from using the EdmMetadata table to
-            // compare the model hash with the database.
-            modelBuilder.Conventions.Remove<IncludeMetadataConvention>();
 		    // Table and column mapping lives in these configuration classes. Leaving one out falls
 		    // back to conventions for that entity.
 		    modelBuilder.Configurations.Add(new AnnouncementInfoMap());

@@ -1,5 +1,6 @@
 namespace zendelia.Data.Entities{
 	using System.ComponentModel.DataAnnotations;
+	using System.ComponentModel.DataAnnotations.Schema;
  	using System;
  	using System.Collections.Generic;
  	using System.Web.Mvc;
@@ -56,7 +57,7 @@ namespace zendelia.Data.Entities{
 		/// and is null on any user loaded from the database.
 		/// </summary>
 		[Display(Name="再次确认密码：")] 
-		[Compare("UserPwd", ErrorMessage = "两次输入密码不一致.")]
+		[System.Web.Mvc.Compare("UserPwd", ErrorMessage = "两次输入密码不一致.")]
 		[DataType(DataType.Password)]
 		[NotMapped]        
 		public string ConfirmPassword

@@ -7,7 +7,6 @@ using zendelia.Data;
 using zendelia.Data.Entities;
 using zendelia.Data.Common;
 using System.Web.Security;
-using zendelia.Data.Dto;
 using System.Text;
 using System.Xml;
 using System.IO;
@@ -135,7 +134,7 @@ namespace ZENDELIA.Web.Controllers
                 publichInformation.MapUrl = radiovalue;
                 //处理图片序列，图片序列在添加图片和删除图片的时候保存在字典PicNameDictionary里面.其键为用户的ID，变为滚动图片存储所需要的XML格式数据,多个图片的然后保存到数据库
                 publichInformation.PictureShow = AppendPicListXml(publichInformation.InformationID);
-                db.Entry(publichInformation).State = System.Data.EntityState.Modified;
+                db.Entry(publichInformation).State = System.Data.Entity.EntityState.Modified;
                 db.SaveChanges();
                 TempData["status"] = "Success";
                 return RedirectToAction("ReleaseSuccess", new { id = publichInformation.InformationID });

@@ -7,7 +7,7 @@ using zendelia.Data;
 using zendelia.Data.Entities;
 using System.Data.SqlClient;
 using Webdiyer.WebControls.Mvc;
-using System.Data;
+using System.Data.Entity;
 
 namespace ZENDELIA.Web.Areas.Admin.Controllers
 {

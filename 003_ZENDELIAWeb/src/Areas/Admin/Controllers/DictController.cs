@@ -5,12 +5,10 @@ using System.Web;
 using System.Web.Mvc;
 using zendelia.Business;
 using System.Web.Security;
-using ZENDELIA.Web.Helpers;
 using ZENDELIA.Web.Models;
 using zendelia.Data;
 using zendelia.Data.Entities;
 using Telerik.Web.Mvc.UI;
-using zendelia.Business.ServicesClient;
 
 namespace ZENDELIA.Web.Areas.Admin.Controllers
 {
@@ -83,7 +81,7 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
         {
             if (ModelState.IsValid)
             {
-                db.Entry(sysiteminfo).State = System.Data.EntityState.Modified;
+                db.Entry(sysiteminfo).State = System.Data.Entity.EntityState.Modified;
                 db.SaveChanges();
                 return RedirectToAction("Index");
             }
@@ -141,7 +139,7 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
             {
                 sysitemdetial.itemDetialName = text;
             }
-            db.Entry(sysitemdetial).State = System.Data.EntityState.Modified;
+            db.Entry(sysitemdetial).State = System.Data.Entity.EntityState.Modified;
             db.SaveChanges();
             return new EmptyResult();
         }

@@ -97,7 +97,7 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
 		{
 			if (ModelState.IsValid)
 			{
-				db.Entry(publichinformation).State = System.Data.EntityState.Modified;
+				db.Entry(publichinformation).State = System.Data.Entity.EntityState.Modified;
 				db.SaveChanges();
 				return RedirectToAction("Index");
 			}

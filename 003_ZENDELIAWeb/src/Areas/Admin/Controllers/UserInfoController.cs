@@ -101,7 +101,7 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
         {
             if (ModelState.IsValid)
             {
-                db.Entry(sysuserinfo).State = System.Data.EntityState.Modified;
+                db.Entry(sysuserinfo).State = System.Data.Entity.EntityState.Modified;
                 db.SaveChanges();
                 return RedirectToAction("Index");
             }

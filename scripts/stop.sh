@@ -1,0 +1,9 @@
+#!/usr/bin/env bash
+# Stops what scripts/start.sh started.
+cd "$(dirname "$0")/.."
+[ -f run/nginx.pid ] && nginx -c "$PWD/run/nginx.conf" -s stop
+for p in fastcgi smtpd; do
+    [ -f run/$p.pid ] && kill "$(cat run/$p.pid)" 2>/dev/null
+    rm -f run/$p.pid
+done
+exit 0
