@@ -46,7 +46,7 @@ namespace zendelia.Business
                 message.BodyEncoding = System.Text.Encoding.GetEncoding("gb2312");
                 message.IsBodyHtml = true;
                 message.Priority = System.Net.Mail.MailPriority.High;
-                SmtpClient smtpClient = new SmtpClient("smtp.sina.com");
+                SmtpClient smtpClient = new SmtpClient(); // host and port: system.net/mailSettings in Web.config
                 smtpClient.UseDefaultCredentials = false;
                 smtpClient.EnableSsl = false;
                 smtpClient.Credentials = new System.Net.NetworkCredential("SMTP_USER_PLACEHOLDER", "SMTP_PASSWORD_PLACEHOLDER");

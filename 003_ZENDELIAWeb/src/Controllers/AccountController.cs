@@ -74,6 +74,7 @@ namespace ZENDELIA.Web.Controllers
                     user.Tel = model.Tel;
                     user.IM = model.IM;
                     user.UserType = model.UserType;
+                    user.ConfirmPassword = user.UserPwd;
                     db.SaveChanges();
                     SendMailHelper.SendMail(user.Email, user.UserID, activateId, user.NickName);
                     ViewBag.Message = "注册成功，激活邮件已发往 " + user.Email + "，请点击邮件中的链接激活账号。";
@@ -97,6 +98,7 @@ namespace ZENDELIA.Web.Controllers
             if (user != null && user.VerificationCode == activateId)
             {
                 user.UserStatus = 0;
+                user.ConfirmPassword = user.UserPwd;
                 db.SaveChanges();
                 ViewBag.Message = "账号已激活，请登录。";
             }

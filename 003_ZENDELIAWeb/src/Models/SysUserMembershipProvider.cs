@@ -9,6 +9,8 @@ namespace ZENDELIA.Web.Models
     /// <summary>
     /// 会员提供程序：会员即 SysUserInfo 表中的用户，密码按原样保存和比较(后台用户页面以明文显示密码)。
     /// UserStatus 为 1(已冻结)的会员不能登录。
+    /// Entity Framework validates ConfirmPassword against UserPwd on every save of a SysUserInfo, and
+    /// it is never stored: each save here sets it first.
     /// </summary>
     public class SysUserMembershipProvider : MembershipProvider
     {
@@ -60,6 +62,7 @@ namespace ZENDELIA.Web.Models
                     UserID = providerUserKey == null ? Guid.NewGuid().ToString() : providerUserKey.ToString(),
                     UserName = username,
                     UserPwd = password,
+                    ConfirmPassword = password,
                     NickName = username,
                     Email = email,
                     VerificationCode = passwordAnswer,
@@ -82,6 +85,7 @@ namespace ZENDELIA.Web.Models
                     return false;
                 }
                 user.UserPwd = newPassword;
+                user.ConfirmPassword = newPassword;
                 db.SaveChanges();
                 return true;
             }
