@@ -271,7 +271,7 @@ namespace ZENDELIA.Web.Controllers
 					if (user == null) { review.NickName = "游客"; }
 					else 
 					{ 
-						review.NickName = user.ProviderName; 
+						review.NickName = user.UserName; 
 						review.UserID = user.ProviderUserKey.ToString(); 
 					} 
 
@@ -383,7 +383,6 @@ namespace ZENDELIA.Web.Controllers
 
 				if (image != null)
 					image.Dispose();
-				Response.End();
 			}
 		}
 

@@ -212,6 +212,7 @@ namespace ZENDELIA.Web.Controllers
                             var _tempPicArray = PicNameDictionary[userKey];
                             foreach (var item in _tempPicArray.Split(','))
                             {
+                                if (item == "") continue;
                                 XmlElement xml = pics_info.CreateElement("filename");
                                 xml.InnerText = item;
                                 xmlnode.AppendChild(xml);
@@ -266,7 +267,7 @@ namespace ZENDELIA.Web.Controllers
             SavePicFormat("big", picName, 640, 480, filedata);
             if (PicNameDictionary.ContainsKey(userkey))
             {
-                PicNameDictionary[userkey] = PicNameDictionary[userkey].ToString() + "," + picName + ".jpg";
+                PicNameDictionary[userkey] = PicNameDictionary[userkey].ToString() + picName + ".jpg,";
             }
             else
             {
@@ -328,7 +329,6 @@ namespace ZENDELIA.Web.Controllers
                     tn_graphic.Dispose();
                 if (image_upload != null)
                     image_upload.Dispose();
-                Response.End();
             }
         }
         private void GenerationThumbnail(HttpPostedFileBase jpeg_image_upload, string thumbnail_id)
