@@ -7,6 +7,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ZENDELIA.Tests
 {
     /// <summary>
@@ -92,6 +94,18 @@ namespace ZENDELIA.Tests
         public string LogOn(string userName, string password)
         {
             return Post("/Account/LogOn", "userName", userName, "password", password, "rememberMe", "false");
+        }
+
+        /// <summary>A real JPEG file of one colour.</summary>
+        public static byte[] Jpeg(int width, int height)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(width, height))
+            using (var stream = new MemoryStream())
+            {
+                System.Drawing.Graphics.FromImage(bitmap).Clear(System.Drawing.Color.SteelBlue);
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
+                return stream.ToArray();
+            }
         }
 
         /// <summary>A new member, signed up, activated and logged on.</summary>
