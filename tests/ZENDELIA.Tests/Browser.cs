@@ -72,6 +72,12 @@ namespace ZENDELIA.Tests
             return Encoding.GetEncoding("gb2312").GetString(bytes);
         }
 
+        /// <summary>The value of a form's input, as the browser would post it.</summary>
+        public static string Field(string page, string name)
+        {
+            return System.Web.HttpUtility.HtmlDecode(Regex.Match(page, "name=\"" + name + "\" type=\"\\w+\" value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
         public static string NewName(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -166,6 +166,7 @@ namespace zendelia.Data.Entities{
         /// <summary>
         /// 是否展示在主页
         /// </summary>	
+		[AllowHtml] // the XML picture list (<imgs><filename>...), which the Admin edit form posts back
        	public string PictureShow
         {
             // Kept as a string rather than a bool, so callers must agree on the text that means

@@ -86,6 +86,9 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
                 return RedirectToAction("Index");
             }
 
+            ViewBag.CreatePersonID = new SelectList(db.SysUserInfoes, "UserID", "UserName", announcementinfo.CreatePersonID);
+            var itemTypes = db.SysItemDetials.Where(q => q.ItemID == "52FF4ABB-CE8E-44C8-AF97-87D811A99866").ToList().Select(c => new { Name = c.itemDetialName, Id = c.ItemDeitalID });
+            ViewBag.itemTypelist = new SelectList(itemTypes, "Id", "Name", announcementinfo.ItemID);
             return View(announcementinfo);
         }
         

@@ -77,6 +77,10 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
             }
 
             ViewBag.UserID = new SelectList(db.SysUserProfiles, "UserID", "UserID", sysuserinfo.UserID);
+            //查询用户类型
+            var SysItemDetial = db.SysItemDetials.Where(q => q.ItemID == "52FF4ABB-CE8E-44C8-AF97-87D811A99866").ToList();
+            var userTypes = SysItemDetial.Select(c => new { Name = c.itemDetialName, Id = c.ItemDeitalID });
+            ViewBag.userTypeDropdownlist = new SelectList(userTypes, "Id", "Name", sysuserinfo.UserType);
             return View(sysuserinfo);
         }
 
