@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Installs what the machine lacks (Debian packages) and restores the NuGet packages.
+# Installs what the machine lacks (Debian packages), restores the NuGet packages and builds.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 packages="mono-complete libmono-system-web-mvc3.0-cil libmono-system-web-razor2.0-cil libmono-system-web-webpages2.0-cil
@@ -9,4 +9,4 @@ if [ -n "$missing" ]; then
     apt-get update -q
     DEBIAN_FRONTEND=noninteractive apt-get install -y -q $missing
 fi
-dotnet restore ZENDELIA.slnx
+dotnet build ZENDELIA.slnx
