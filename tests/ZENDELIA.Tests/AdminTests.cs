@@ -11,7 +11,7 @@ namespace ZENDELIA.Tests
 
         private static string UserId(Browser member)
         {
-            return Regex.Match(member.Get("/Home/WebShop/" + PublishTests.Phone), @"userId: '([\w-]+)'").Groups[1].Value;
+            return PublishTests.UserKey(member.Get("/Home/WebShop/" + PublishTests.Phone));
         }
 
         private static string IdAfter(string page, string text, string action)

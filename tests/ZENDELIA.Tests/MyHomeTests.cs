@@ -46,8 +46,7 @@ namespace ZENDELIA.Tests
             browser.Post("/PublishInfo/DeletePic", "id", old, "infoid", id);
             Assert.False(PublishTests.Saved("big", old) || PublishTests.Saved("big", dropped));
 
-            string[] hidden = { "InformationID", id, "PublishID", Regex.Match(form, "name=\"PublishID\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value,
-                "PublishDate", Regex.Match(form, "name=\"PublishDate\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value, "Status", "1" };
+            string[] hidden = { "InformationID", id, "PublishID", Browser.Field(form, "PublishID"), "PublishDate", Browser.Field(form, "PublishDate"), "Status", "1" };
             browser.Post("/PublishInfo/Save", PublishTests.Fields("修改后" + name, "F7E6D5C4-B3A2-4190-8F7E-6D5C4B3A2918", 1, hidden));
             Assert.Equal("/PublishInfo/ReleaseSuccess/" + id, browser.LastUrl.AbsolutePath);
             browser.Post("/PublishInfo/ClearePicDictionary");

@@ -18,11 +18,16 @@ namespace ZENDELIA.Tests
             return fields.ToArray();
         }
 
+        /// <summary>The member's key that a publish or edit form page sends with its pictures.</summary>
+        public static string UserKey(string formPage)
+        {
+            return Regex.Match(formPage, @"userId: '([\w-]+)'").Groups[1].Value;
+        }
+
         /// <summary>Uploads a picture from a publish or edit form page and returns its file name.</summary>
         public static string UpLoad(Browser browser, string controller, string formPage)
         {
-            string userId = Regex.Match(formPage, @"userId: '([\w-]+)'").Groups[1].Value;
-            string answer = browser.Upload("/" + controller + "/UpLoad", "filedata", "photo.jpg", Browser.Jpeg(800, 600), "userId", userId);
+            string answer = browser.Upload("/" + controller + "/UpLoad", "filedata", "photo.jpg", Browser.Jpeg(800, 600), "userId", UserKey(formPage));
             return answer.Substring(0, answer.Length / 2) + ".jpg";
         }
 
