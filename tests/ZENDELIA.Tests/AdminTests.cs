@@ -30,6 +30,8 @@ namespace ZENDELIA.Tests
             admin.Post("/Admin/AnnouncementInfo/Create", "ItemID", PersonType, "AnnouncementContent", content, "CreatePersonID", userId);
             string list = admin.Get("/Admin/AnnouncementInfo?sortOrder=Date+desc");
             string id = IdAfter(list, content, "Details");
+            Assert.Contains(content + " (" + System.DateTime.Now.ToString("yyyy-MM-dd") + ")", new Browser().Get("/"));
+            Assert.Contains(content, new Browser().Get("/Home/EntityStore"));
 
             string details = admin.Get("/Admin/AnnouncementInfo/Details/" + id);
             Assert.Contains("创建人：</label>" + name, details);

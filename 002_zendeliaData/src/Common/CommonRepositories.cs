@@ -74,8 +74,8 @@ namespace zendelia.Data.Common
 
         public List<AnnouncementInfo> getAnnouncementList(string typeId)
         {
-            // Only the 10 newest announcements of the type are returned.
-            List<AnnouncementInfo> infoList=db.AnnouncementInfoes.Where(q => q.ItemID == typeId).OrderByDescending(q => q.CreateDate).Take(10).ToList();
+            // Only the 10 newest announcements of the type are returned; an empty type means every type.
+            List<AnnouncementInfo> infoList=db.AnnouncementInfoes.Where(q => typeId == "" || q.ItemID == typeId).OrderByDescending(q => q.CreateDate).Take(10).ToList();
             return infoList;
         }
 
