@@ -64,6 +64,8 @@ namespace ZENDELIA.Tests
 
             string children = admin.Post("/Admin/Dict/_AjaxLoading", "Value", root);
             string child = Regex.Match(children, "\"Text\":\"子项\",\"Value\":\"([\\w-]+)\",\"LoadOnDemand\":false").Groups[1].Value;
+            admin.Post("/Admin/Dict/CreateDictDetial/" + child, "hidDictId", child, "rbtnDictId", "1", "itemDetialName", "孙项", "OrderID", "1");
+            Assert.Contains("\"Text\":\"孙项\"", admin.Post("/Admin/Dict/_AjaxLoading", "Value", child));
             admin.Post("/Admin/Dict/EditNode", "level", "0", "id", child, "text", "改名项");
             Assert.Contains("\"Text\":\"改名项\"", admin.Post("/Admin/Dict/_AjaxLoading", "Value", root));
 
@@ -71,6 +73,7 @@ namespace ZENDELIA.Tests
             admin.Post("/Admin/Dict/Delete/" + sibling);
             Assert.DoesNotContain("tree.appendChild(node(", admin.Get("/Admin/Dict/Details/" + dictId));
             Assert.Equal("[]", admin.Post("/Admin/Dict/_AjaxLoading", "Value", root));
+            Assert.Equal("[]", admin.Post("/Admin/Dict/_AjaxLoading", "Value", child));
 
             admin.Post("/Admin/Dict/Edit/" + dictId, "ItemID", dictId, "ItemName", dict + "改");
             Assert.Contains(dict + "改", admin.Get("/Admin/Dict"));

@@ -171,7 +171,12 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
         #region 递归删除他的下级节点
         public void DeleteDictItem(string dictId)
         {
-            db.SysItemDetials.Remove(db.SysItemDetials.Find(dictId));
+            zendelia.Data.Entities.SysItemDetial dictItem = db.SysItemDetials.Find(dictId);
+            foreach (zendelia.Data.Entities.SysItemDetial childDict in dictItem.SysItemDetial1.ToList())
+            {
+                DeleteDictItem(childDict.ItemDeitalID);
+            }
+            db.SysItemDetials.Remove(dictItem);
         }
         #endregion
 
