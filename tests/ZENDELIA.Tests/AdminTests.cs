@@ -86,12 +86,19 @@ namespace ZENDELIA.Tests
         {
             string name;
             var member = Browser.Member(out name);
+            string earlier = PublishTests.Release(member, "先发" + name, PublishTests.Phone, 1);
             string id = PublishTests.Release(member, "后台" + name, PublishTests.Phone, 1, 1);
             string picture = Regex.Match(member.Get("/Home/ProductDetails/" + id), @"thumbnail/(\d+\.jpg)").Groups[1].Value;
 
             string found = admin.Get("/Admin/Info?searchString=" + name.ToUpper(), true);
             Assert.DoesNotContain("<html", found);
             Assert.Contains("/Admin/Info/Details/" + id, found);
+            foreach (string sort in new[] { "", "Date+desc", "Date" })
+            {
+                string sorted = admin.Get("/Admin/Info?searchString=" + name + "&sortOrder=" + sort);
+                Assert.Contains("/Admin/Info/Details/" + earlier, sorted);
+                Assert.Equal(sort != "Date", sorted.IndexOf("/Details/" + id) < sorted.IndexOf("/Details/" + earlier));
+            }
             Assert.Contains("后台" + name, admin.Get("/Admin/Info/Details/" + id));
 
             string form = admin.Get("/Admin/Info/Edit/" + id);

@@ -30,7 +30,7 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
 					list = list.OrderBy(s => s.PublishDate);
 					break;
 				default:
-					list = list.OrderBy(s => s.PublishDate);
+					list = list.OrderByDescending(s => s.PublishDate);
 					break;
 			}
 
