@@ -42,7 +42,7 @@ namespace ZENDELIA.Tests
                 "ItemID", PersonType, "AnnouncementContent", content + "改");
             Assert.Contains(content + "改", admin.Get("/Admin/AnnouncementInfo/Details/" + id));
 
-            admin.Get("/Admin/AnnouncementInfo/Delete/" + id);
+            admin.Post("/Admin/AnnouncementInfo/Delete/" + id, "__RequestVerificationToken", Browser.Field(list, "__RequestVerificationToken"));
             Assert.DoesNotContain(id, admin.Get("/Admin/AnnouncementInfo?sortOrder=Date+desc"));
         }
 
@@ -137,7 +137,11 @@ namespace ZENDELIA.Tests
             Assert.Contains("昵称：</label>改过", admin.Get("/Admin/UserInfo/Details/" + id));
             new Browser().LogOn(name, "pw5678");
 
-            admin.Get("/Admin/UserInfo/Delete/" + id);
+            var stranger = new System.Net.WebClient();
+            Assert.Throws<System.Net.WebException>(() => stranger.DownloadString(Browser.Root + "/Admin/UserInfo/Delete/" + id));
+            Assert.Throws<System.Net.WebException>(() => stranger.UploadString(Browser.Root + "/Admin/UserInfo/Delete/" + id, ""));
+            Assert.Contains(name, admin.Get("/Admin/UserInfo?sortOrder=Date+desc"));
+            admin.Post("/Admin/UserInfo/Delete/" + id, "__RequestVerificationToken", Browser.Field(newest, "__RequestVerificationToken"));
             Assert.DoesNotContain(name, admin.Get("/Admin/UserInfo?sortOrder=Date+desc"));
         }
 

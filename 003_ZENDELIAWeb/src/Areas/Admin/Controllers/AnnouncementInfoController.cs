@@ -123,11 +123,14 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
         }
 
         //
-        // GET: /Admin/AnnouncementInfo/Delete/5
+        // POST: /Admin/AnnouncementInfo/Delete/5
  
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(string id)
         {
             AnnouncementInfo announcementinfo = db.AnnouncementInfoes.Find(id);
+            if (announcementinfo == null) return RedirectToAction("Index");
             db.AnnouncementInfoes.Remove(announcementinfo);
             db.SaveChanges();
             return RedirectToAction("Index");

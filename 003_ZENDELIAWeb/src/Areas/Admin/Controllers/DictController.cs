@@ -138,9 +138,9 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
             if (sysitemdetial != null)
             {
                 sysitemdetial.itemDetialName = text;
+                db.Entry(sysitemdetial).State = System.Data.Entity.EntityState.Modified;
+                db.SaveChanges();
             }
-            db.Entry(sysitemdetial).State = System.Data.Entity.EntityState.Modified;
-            db.SaveChanges();
             return new EmptyResult();
         }
         #endregion

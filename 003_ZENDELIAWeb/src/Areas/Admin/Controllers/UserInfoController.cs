@@ -42,11 +42,12 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
 
         // GET: /Admin/UserInfo/Details/5
 
-        public ViewResult Details(string id)
+        public ActionResult Details(string id)
         {
             var sysuserinfo = db.SysUserInfoes.Find(id);
+            if (sysuserinfo == null) return HttpNotFound();
             SysItemDetial m = db.SysItemDetials.Where(q => q.ItemDeitalID == sysuserinfo.UserType).FirstOrDefault();
-            sysuserinfo.UserType = m.itemDetialName;
+            if (m != null) sysuserinfo.UserType = m.itemDetialName;
             return View(sysuserinfo);
         }
 
@@ -89,6 +90,7 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
         public ActionResult Edit(string id)
         {
             SysUserInfo sysuserinfo = db.SysUserInfoes.Find(id);
+            if (sysuserinfo == null) return HttpNotFound();
             sysuserinfo.ConfirmPassword = sysuserinfo.UserPwd;
             ViewBag.UserID = new SelectList(db.SysUserProfiles, "UserID", "UserID", sysuserinfo.UserID);
             //查询用户类型
@@ -117,11 +119,14 @@ namespace ZENDELIA.Web.Areas.Admin.Controllers
             return View(sysuserinfo);
         }
 
-        // GET: /Admin/UserInfo/Delete/5
+        // POST: /Admin/UserInfo/Delete/5
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(string id)
         {
             SysUserInfo sysuserinfo = db.SysUserInfoes.Find(id);
+            if (sysuserinfo == null) return RedirectToAction("Index");
             db.SysUserInfoes.Remove(sysuserinfo);
             db.SaveChanges();
             return RedirectToAction("Index");
