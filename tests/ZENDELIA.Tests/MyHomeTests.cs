@@ -32,7 +32,7 @@ namespace ZENDELIA.Tests
         [Fact]
         public void EditingChangesTheItemAndItsPictures()
         {
-            string name;
+            string name, other;
             var browser = Browser.Member(out name);
             string id = PublishTests.Release(browser, "修改前" + name, PublishTests.Phone, 1, 1);
             string form = browser.Get("/PublishInfo/WebShopEdit/" + id);
@@ -40,13 +40,20 @@ namespace ZENDELIA.Tests
             Assert.Contains("<option selected=\"selected\" value=\"D6555FCA-1C55-4EE8-B5A3-9D071F38BDC8\">数码家电</option>", form);
             Assert.Contains("\"Text\":\"女装\"", browser.Get("/PublishInfo/QY?ParentID=D3BB0CB2-1687-4695-B465-FCD62E4C8359"));
 
+            string[] hidden = { "InformationID", id, "PublishID", Browser.Field(form, "PublishID"), "PublishDate", Browser.Field(form, "PublishDate"), "Status", "1" };
+            var stranger = Browser.Member(out other);
+            stranger.Post("/PublishInfo/DeletePic", "id", old, "infoid", id);
+            Assert.True(PublishTests.Saved("big", old));
+            stranger.Post("/PublishInfo/Save", PublishTests.Fields("别人改" + other, PublishTests.Phone, 1, hidden));
+            Assert.Equal("/PublishInfo/ReleaseErroy", stranger.LastUrl.AbsolutePath);
+            stranger.Upload("/PublishInfo/UpLoad", "filedata", "photo.jpg", Browser.Jpeg(800, 600), "userId", PublishTests.UserKey(form));
+
             string added = PublishTests.UpLoad(browser, "PublishInfo", form);
             string dropped = PublishTests.UpLoad(browser, "PublishInfo", form);
             browser.Post("/PublishInfo/DeletePic", "id", dropped, "infoid", id);
             browser.Post("/PublishInfo/DeletePic", "id", old, "infoid", id);
             Assert.False(PublishTests.Saved("big", old) || PublishTests.Saved("big", dropped));
 
-            string[] hidden = { "InformationID", id, "PublishID", Browser.Field(form, "PublishID"), "PublishDate", Browser.Field(form, "PublishDate"), "Status", "1" };
             browser.Post("/PublishInfo/Save", PublishTests.Fields("修改后" + name, "F7E6D5C4-B3A2-4190-8F7E-6D5C4B3A2918", 1, hidden));
             Assert.Equal("/PublishInfo/ReleaseSuccess/" + id, browser.LastUrl.AbsolutePath);
             browser.Post("/PublishInfo/ClearePicDictionary");

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -57,13 +58,17 @@ namespace ZENDELIA.Tests
         [Fact]
         public void ReleaseSavesEverySizeAndTheRemainingPictures()
         {
-            string name;
+            string name, other;
             var browser = Browser.Member(out name);
             string form = browser.Get("/Home/WebShop/" + Phone);
             Assert.Contains("数码家电--手机", form);
             string kept = UpLoad(browser, "Home", form);
             string dropped = UpLoad(browser, "Home", form);
             Assert.True(Saved("thumbnail", kept) && Saved("big", kept) && Saved("big", dropped));
+            var stranger = Browser.Member(out other);
+            stranger.Upload("/Home/UpLoad", "filedata", "photo.jpg", Browser.Jpeg(800, 600), "userId", UserKey(form));
+            stranger.Post("/Home/DeletePic", "id", kept);
+            Assert.True(Saved("big", kept));
 
             browser.Post("/Home/DeletePic", "id", dropped);
             Assert.False(Saved("thumbnail", dropped) || Saved("big", dropped));
@@ -71,8 +76,7 @@ namespace ZENDELIA.Tests
             string success = browser.Post("/Home/Release", Fields("发布测试", Phone, 1));
             Assert.Contains("发布成功", success);
             string details = browser.Get("/Home/ProductDetails/" + browser.LastUrl.Segments[3]);
-            Assert.Contains("/Content/upload/big/" + kept, details);
-            Assert.DoesNotContain(dropped, details);
+            Assert.Equal(new[] { kept }, Regex.Matches(details, @"upload/big/(\d+\.jpg)").Cast<Match>().Select(m => m.Groups[1].Value).ToArray());
         }
 
         [Fact]

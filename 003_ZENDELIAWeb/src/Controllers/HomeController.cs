@@ -195,6 +195,8 @@ namespace ZENDELIA.Web.Controllers
 				case "sidle":
 					resultList = db.PublichInformations.Where(q => q.AreaType == PromotionTypeId);
 					break;
+				default:
+					return HttpNotFound();
 			}
 
 			if (typeId != null)
@@ -281,13 +283,14 @@ namespace ZENDELIA.Web.Controllers
 				}
 			}
 
-			return RedirectToAction("/ProductDetails/" + InformationID);
+			return RedirectToAction("ProductDetails", new { id = InformationID });
 		}
 
+		[Authorize]
 		[HttpPost]
 		public ActionResult UpLoad(HttpPostedFileBase filedata)
 		{
-			string userIdStr = Request.Form["userId"];
+			string userIdStr = Membership.GetUser().ProviderUserKey.ToString();
 
 			string thumbnailId = DateTime.Now.ToString("yyyyMMddHHmmssfff");
 			initImgPoth();
@@ -297,6 +300,7 @@ namespace ZENDELIA.Web.Controllers
 				SavePicFormat(img.foldname, thumbnailId, img.width, img.height, filedata);
 			}
 
+			lock (PicNameDictionary)
 			if (PicNameDictionary.ContainsKey(userIdStr))
 			{
 				PicNameDictionary[userIdStr] = PicNameDictionary[userIdStr].ToString()
@@ -358,7 +362,8 @@ namespace ZENDELIA.Web.Controllers
 				//-- define a Graphic var
 				graphic = Graphics.FromImage(final);
 				//-- fill a rectangle with specific color and size 
-				graphic.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, target_width, target_height));
+				using (SolidBrush brush = new SolidBrush(Color.White))
+					graphic.FillRectangle(brush, new Rectangle(0, 0, target_width, target_height));
 
 				var image_offset_x = (target_width - canvas_width) / 2;
 				var image_offset_y = (target_height - canvas_height) / 2;
@@ -488,11 +493,18 @@ namespace ZENDELIA.Web.Controllers
 			initImgPoth();
 			MembershipUser userInfo = Membership.GetUser();
 			string userId = userInfo.ProviderUserKey.ToString();
+			//只删除自己上传的图片
+			lock (PicNameDictionary)
+			if (!PicNameDictionary.ContainsKey(userId) || !("," + PicNameDictionary[userId]).Contains("," + id + ","))
+			{
+				return new EmptyResult();
+			}
 			var list = conlist.getImgConfigList();
 			foreach (var img in list)
 			{
 				DeletePic(img.foldname, id);
 			}
+			lock (PicNameDictionary)
 			if (PicNameDictionary.ContainsKey(userId))
 			{
 				PicNameDictionary[userId] = PicNameDictionary[userId].ToString().Replace(id + ",", "");
@@ -586,6 +598,7 @@ namespace ZENDELIA.Web.Controllers
 			StringBuilder picXml = new StringBuilder();
 			picXml.Append("<imgs>");
 
+			lock (PicNameDictionary)
 			if (PicNameDictionary.ContainsKey(userId) && PicNameDictionary[userId] != "")
 			{
 				string[] picNames = PicNameDictionary[userId].Split(',');
@@ -608,6 +621,7 @@ namespace ZENDELIA.Web.Controllers
 			MembershipUser user = Membership.GetUser();
 			string userId = user.ProviderUserKey.ToString();
 
+			lock (PicNameDictionary)
 			if (PicNameDictionary.ContainsKey(userId) && PicNameDictionary[userId] != "")
 			{
 				string[] picNames = PicNameDictionary[userId].Split(',');
@@ -629,6 +643,7 @@ namespace ZENDELIA.Web.Controllers
 		{
 			MembershipUser user = Membership.GetUser();
 			string userId = user.ProviderUserKey.ToString();
+			lock (PicNameDictionary)
 			PicNameDictionary.Remove(userId);
 		}
 

@@ -70,6 +70,7 @@ namespace ZENDELIA.Web.Controllers
             //找出该商情数据
             new CommonRepositories();
             PublichInformation pinfo = db.PublichInformations.Where(q => q.InformationID == id).FirstOrDefault();
+            if (pinfo == null) return HttpNotFound();
             List<SelectListItem> listItem = new List<SelectListItem>();
             var rootCategoryList = comm.getRootProductCategoryList();
             if (pinfo.ItemDeitalID != null)
@@ -115,6 +116,7 @@ namespace ZENDELIA.Web.Controllers
             //找出该商情数据
             new CommonRepositories();
             PublichInformation pinfo = db.PublichInformations.Where(q => q.InformationID == id).FirstOrDefault();
+            if (pinfo == null) return HttpNotFound();
             return View(pinfo);
         }
 
@@ -127,7 +129,8 @@ namespace ZENDELIA.Web.Controllers
         [Authorize]
         public ActionResult Save(PublichInformation publichInformation)
         {
-            if (ModelState.IsValid)
+            PublichInformation stored = comm.getInfoById(publichInformation.InformationID);
+            if (ModelState.IsValid && stored != null && stored.PublishID == Membership.GetUser().ProviderUserKey.ToString())
             {
                 var curUser = Membership.GetUser();
                 string radiovalue = Request.Form["faceRadio"];
@@ -184,6 +187,7 @@ namespace ZENDELIA.Web.Controllers
                 //追加首个或首批图片节点
                 StringBuilder sb = new StringBuilder();
                 sb.Append("<imgs>");
+                lock (PicNameDictionary)
                 if (PicNameDictionary.ContainsKey(userKey) && PicNameDictionary[userKey] != "")
                 {
                     var _tempPicArray = PicNameDictionary[userKey];
@@ -207,6 +211,7 @@ namespace ZENDELIA.Web.Controllers
                 {
                     XmlNode xmlnode = pics_info.SelectSingleNode("imgs");
                     {
+                        lock (PicNameDictionary)
                         if (PicNameDictionary.ContainsKey(userKey) && PicNameDictionary[userKey] != "")
                         {
                             var _tempPicArray = PicNameDictionary[userKey];
@@ -230,6 +235,7 @@ namespace ZENDELIA.Web.Controllers
         {
             var mu = Membership.GetUser();
             string userKey = mu.ProviderUserKey.ToString();
+            lock (PicNameDictionary)
             if (PicNameDictionary.ContainsKey(userKey) && PicNameDictionary[userKey] != "")
             {
                 var _tempPicArray = PicNameDictionary[userKey];
@@ -248,6 +254,7 @@ namespace ZENDELIA.Web.Controllers
         {
             var mu = Membership.GetUser();
             string userKey = mu.ProviderUserKey.ToString();
+            lock (PicNameDictionary)
               PicNameDictionary.Remove(userKey);
         }
 
@@ -256,15 +263,17 @@ namespace ZENDELIA.Web.Controllers
         /// </summary>
         /// <param name="filedata"></param>
         /// <returns></returns>
+        [Authorize]
         [HttpPost]
         public ActionResult UpLoad(HttpPostedFileBase filedata)
         {
             //不保存，可能会造成该缩略图的关系无法建立，进而到点击删除的时候无法删除该缩略图信息。
-            string userkey = Request.Form["userId"];
+            string userkey = Membership.GetUser().ProviderUserKey.ToString();
             //生成文件名
             string picName = DateTime.Now.ToString("yyyyMMddHHmmssfff");
             SavePicFormat("thumbnail", picName, 100, 100, filedata);
             SavePicFormat("big", picName, 640, 480, filedata);
+            lock (PicNameDictionary)
             if (PicNameDictionary.ContainsKey(userkey))
             {
                 PicNameDictionary[userkey] = PicNameDictionary[userkey].ToString() + picName + ".jpg,";
@@ -309,7 +318,8 @@ namespace ZENDELIA.Web.Controllers
                 string dir = Server.MapPath("~/Content/upload/"+folder+"/");
                 tn_graphic = System.Drawing.Graphics.FromImage(new_image);
                 //将缩略图背景设置成白色（因为等比例缩放至整个缩略图尺寸，该值设为background-color:white;）
-                tn_graphic.FillRectangle(new SolidBrush(System.Drawing.Color.White),
+                using (SolidBrush brush = new SolidBrush(System.Drawing.Color.White))
+                    tn_graphic.FillRectangle(brush,
                                         new System.Drawing.Rectangle(0, 0, target_width, target_height));
                 //计算将缩略图显示在中央的参数
                 int new_x = (target_width - new_width) / 2;
@@ -423,11 +433,21 @@ namespace ZENDELIA.Web.Controllers
             //图片的id，同时也是图片的名称
             string picName = Request.Form["id"];
             string infoId = Request.Form["infoid"];
+            //只删除自己的图片：自己信息图片集里的，或自己刚上传、还在字典里的
+            PublichInformation pinfo = comm.getInfoById(infoId);
+            if (pinfo != null && pinfo.PublishID != userkey) return new EmptyResult();
+            bool inInfo = pinfo != null && pinfo.PictureShow != null && pinfo.PictureShow.Contains("<filename>" + picName + "</filename>");
+            lock (PicNameDictionary)
+            if (!inInfo && !(PicNameDictionary.ContainsKey(userkey) && ("," + PicNameDictionary[userkey]).Contains("," + picName + ",")))
+            {
+                return new EmptyResult();
+            }
             DeletePic("thumbnail", picName);
             DeletePic("big", picName);
             //删除该文件。同时要将图片从信息的图片集里面移除，这里可能需要根据不同情况实现，如果创建的新的信息，那么肯定不存在，如果是对已经有的信息进行修改，那么我们会传递过来其id。
             //判断该图片是否被删除
             var deleteResult = comm.DeleteimgDataById(infoId, picName);
+            lock (PicNameDictionary)
             if (!deleteResult && PicNameDictionary.ContainsKey(userkey))
             {
                 var pNames = PicNameDictionary[userkey].ToString();
