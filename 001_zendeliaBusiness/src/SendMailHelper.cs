@@ -31,8 +31,9 @@ namespace zendelia.Business
                 activateId= activateId
             };
            // An empty base path is not checked here; if the template engine fails, the result is
-           // "" and the mail is still sent with an empty body.
+           // "" and no mail is sent.
            string mailBody=GetTemplateHtmlString(HttpContext.Current.Server.MapPath("~/Content/"), "mailTemplate.htm", t, "TemplatePage");
+            if (mailBody == "") return false;
             try
             {
 
@@ -46,9 +47,8 @@ namespace zendelia.Business
                 message.BodyEncoding = System.Text.Encoding.GetEncoding("gb2312");
                 message.IsBodyHtml = true;
                 message.Priority = System.Net.Mail.MailPriority.High;
-                SmtpClient smtpClient = new SmtpClient(); // host and port: system.net/mailSettings in Web.config
+                SmtpClient smtpClient = new SmtpClient(); // host, port and enableSsl: system.net/mailSettings in Web.config
                 smtpClient.UseDefaultCredentials = false;
-                smtpClient.EnableSsl = false;
                 smtpClient.Credentials = new System.Net.NetworkCredential("SMTP_USER_PLACEHOLDER", "SMTP_PASSWORD_PLACEHOLDER");
                 smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
                 smtpClient.Send(message);

@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace ZENDELIA.Tests
@@ -13,6 +14,19 @@ namespace ZENDELIA.Tests
             string mail = Browser.MailTo(name + "@example.com");
             Assert.Contains("昵称" + name + "，您好", mail);
             Assert.Matches(@"/Account/Activate\?userId=[\w-]{36}&amp;activateId=[\w-]{36}", mail);
+
+            string template = Path.Combine(Browser.WebDir, "Content/mailTemplate.htm");
+            File.Move(template, template + ".off");
+            try
+            {
+                string unsent = Browser.NewName("s");
+                Assert.Contains("激活邮件未能发出", new Browser().SignUp(unsent, "secret1", unsent + "@example.com"));
+                Assert.DoesNotContain(unsent + "@example.com", File.ReadAllText(Path.Combine(Browser.RepoDir, "run/mail.log")));
+            }
+            finally
+            {
+                File.Move(template + ".off", template);
+            }
         }
 
         [Fact]

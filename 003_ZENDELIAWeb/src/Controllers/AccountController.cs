@@ -76,8 +76,9 @@ namespace ZENDELIA.Web.Controllers
                     user.UserType = model.UserType;
                     user.ConfirmPassword = user.UserPwd;
                     db.SaveChanges();
-                    SendMailHelper.SendMail(user.Email, user.UserID, activateId, user.NickName);
-                    ViewBag.Message = "注册成功，激活邮件已发往 " + user.Email + "，请点击邮件中的链接激活账号。";
+                    ViewBag.Message = SendMailHelper.SendMail(user.Email, user.UserID, activateId, user.NickName)
+                        ? "注册成功，激活邮件已发往 " + user.Email + "，请点击邮件中的链接激活账号。"
+                        : "注册成功，但激活邮件未能发出，请联系管理员。";
                     return View("Message");
                 }
                 ModelState.AddModelError("", "注册失败：" + status);
