@@ -51,15 +51,15 @@ namespace ZENDELIA.Web.Controllers
 			ViewData["AnnouncementInfo"] = comm.getAnnouncementList("");
 			ViewData["ProductMenu"] = comm.getProductCategoryList();
 			ViewData["dlCount"] = "0";
-			ViewData["BoutuqueArea"] = comm.getAreaProductList(1, "69A8F0BA-6DD3-46B3-AB03-2E4688687153");
-			ViewData["Characteristic"] = comm.getAreaProductList(1, "96B19C29-4158-4D21-B417-09F48B888E7E");
+			ViewData["BoutuqueArea"] = comm.getAreaProductList(DataConstants.WebShop, "69A8F0BA-6DD3-46B3-AB03-2E4688687153");
+			ViewData["Characteristic"] = comm.getAreaProductList(DataConstants.WebShop, "96B19C29-4158-4D21-B417-09F48B888E7E");
 			IList<SysItemDetial> promotionTypelist = comm.getTypeListById(DataConstants.PromotionTypeItemID);
 			ViewBag.PromotionTypes = promotionTypelist;
 			if (promotionTypelist != null && promotionTypelist.Count > 0)
 			{
 				foreach (SysItemDetial item in promotionTypelist)
 				{
-					ViewData[item.ItemDeitalID] = db.PublichInformations.Where(p => p.PromotionType.Equals(item.ItemDeitalID) && p.InfoType == 1).OrderByDescending(p => p.PublishDate).Take(8).ToList();
+					ViewData[item.ItemDeitalID] = db.PublichInformations.Where(p => p.PromotionType.Equals(item.ItemDeitalID) && p.InfoType == DataConstants.WebShop).OrderByDescending(p => p.PublishDate).Take(8).ToList();
 				}
 			}
 
@@ -72,15 +72,15 @@ namespace ZENDELIA.Web.Controllers
 			ViewData["AnnouncementInfo"] = comm.getAnnouncementList("");
 			ViewData["ProductMenu"] = comm.getProductCategoryList();
 			ViewData["dlCount"] = "0";
-			ViewData["BoutuqueArea"] = comm.getAreaProductList(1, "69A8F0BA-6DD3-46B3-AB03-2E4688687153");
-			ViewData["Characteristic"] = comm.getAreaProductList(1, "96B19C29-4158-4D21-B417-09F48B888E7E");
+			ViewData["BoutuqueArea"] = comm.getAreaProductList(DataConstants.WebShop, "69A8F0BA-6DD3-46B3-AB03-2E4688687153");
+			ViewData["Characteristic"] = comm.getAreaProductList(DataConstants.WebShop, "96B19C29-4158-4D21-B417-09F48B888E7E");
 			IList<SysItemDetial> promotionTypelist = comm.getTypeListById(DataConstants.PromotionTypeItemID);
 			ViewBag.PromotionTypes = promotionTypelist;
 			if (promotionTypelist != null && promotionTypelist.Count > 0)
 			{
 				foreach (SysItemDetial item in promotionTypelist)
 				{
-					ViewData[item.ItemDeitalID] = db.PublichInformations.Where(p => p.PromotionType.Equals(item.ItemDeitalID) && p.InfoType == 2).OrderByDescending(p => p.PublishDate).Take(8).ToList();
+					ViewData[item.ItemDeitalID] = db.PublichInformations.Where(p => p.PromotionType.Equals(item.ItemDeitalID) && p.InfoType == DataConstants.EntityShop).OrderByDescending(p => p.PublishDate).Take(8).ToList();
 				}
 			}
 
@@ -121,11 +121,11 @@ namespace ZENDELIA.Web.Controllers
 
 			PublichInformation publichInformation = new PublichInformation();
 			publichInformation.ItemDeitalID = id;
-			publichInformation.InfoType = 1;
+			publichInformation.InfoType = DataConstants.WebShop;
 			publichInformation.Other = "输入赠品名称";
 
 			ViewBag.UserKey = Membership.GetUser().ProviderUserKey.ToString ();
-			ViewData["type"]=1;
+			ViewData["type"]=DataConstants.WebShop;
 			return View(publichInformation);
 		}
 		[Authorize]
@@ -138,10 +138,10 @@ namespace ZENDELIA.Web.Controllers
 
 			PublichInformation publichInformation = new PublichInformation();
 			publichInformation.ItemDeitalID = id;
-			publichInformation.InfoType = 2;
+			publichInformation.InfoType = DataConstants.EntityShop;
 			publichInformation.Other = "输入赠品名称";
 			ViewBag.UserKey = Membership.GetUser().ProviderUserKey.ToString();
-			ViewData["type"]=2;
+			ViewData["type"]=DataConstants.EntityShop;
 			return View(publichInformation);
 		}
 

@@ -34,7 +34,7 @@ namespace ZENDELIA.Web.Controllers
             string userid = Membership.GetUser().ProviderUserKey.ToString();
             ViewBag.DateSortParm = sortOrder == "Date" ? "Date desc" : "Date";
             var userinfo = from s in db.PublichInformations
-                           where s.PublishID == userid && s.InfoType == (type == null ? 1 : 2)
+                           where s.PublishID == userid && s.InfoType == (type == null ? DataConstants.WebShop : DataConstants.EntityShop)
                            select s;
             if (!String.IsNullOrEmpty(searchString))
             {
