@@ -303,7 +303,7 @@ namespace ZENDELIA.Web.Controllers
 			lock (PicNameDictionary)
 			if (PicNameDictionary.ContainsKey(userIdStr))
 			{
-				PicNameDictionary[userIdStr] = PicNameDictionary[userIdStr].ToString()
+				PicNameDictionary[userIdStr] = PicNameDictionary[userIdStr]
 					+ thumbnailId + ".jpg" + ",";
 			}
 			else
@@ -507,7 +507,7 @@ namespace ZENDELIA.Web.Controllers
 			lock (PicNameDictionary)
 			if (PicNameDictionary.ContainsKey(userId))
 			{
-				PicNameDictionary[userId] = PicNameDictionary[userId].ToString().Replace(id + ",", "");
+				PicNameDictionary[userId] = PicNameDictionary[userId].Replace(id + ",", "");
 			}
 			return new EmptyResult();
 		}
@@ -749,7 +749,7 @@ namespace ZENDELIA.Web.Controllers
 					}
 					catch (Exception ex)
 					{
-						err = ex.Message.ToString();
+						err = ex.Message;
 					}
 
 					if (immediate == "1")

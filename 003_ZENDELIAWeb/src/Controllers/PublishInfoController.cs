@@ -68,7 +68,6 @@ namespace ZENDELIA.Web.Controllers
             ViewBag.PromotionType = new SelectList(promotionTypeItem, "Id", "Name", "288602C8-094D-445B-B51F-52FCA8A9551C");
             ViewBag.SourceList = new SelectList(sourceTypeItem, "Id", "Name", "FF2BB1F4-E4D7-43D7-9454-B478462993F7");
             //找出该商情数据
-            new CommonRepositories();
             PublichInformation pinfo = db.PublichInformations.Where(q => q.InformationID == id).FirstOrDefault();
             if (pinfo == null) return HttpNotFound();
             List<SelectListItem> listItem = new List<SelectListItem>();
@@ -114,7 +113,6 @@ namespace ZENDELIA.Web.Controllers
             ViewBag.PromotionType = new SelectList(promotionTypeItem, "Id", "Name", "288602C8-094D-445B-B51F-52FCA8A9551C");
 
             //找出该商情数据
-            new CommonRepositories();
             PublichInformation pinfo = db.PublichInformations.Where(q => q.InformationID == id).FirstOrDefault();
             if (pinfo == null) return HttpNotFound();
             return View(pinfo);
@@ -132,7 +130,6 @@ namespace ZENDELIA.Web.Controllers
             PublichInformation stored = comm.getInfoById(publichInformation.InformationID);
             if (ModelState.IsValid && stored != null && stored.PublishID == Membership.GetUser().ProviderUserKey.ToString())
             {
-                var curUser = Membership.GetUser();
                 string radiovalue = Request.Form["faceRadio"];
                 publichInformation.MapUrl = radiovalue;
                 //处理图片序列，图片序列在添加图片和删除图片的时候保存在字典PicNameDictionary里面.其键为用户的ID，变为滚动图片存储所需要的XML格式数据,多个图片的然后保存到数据库
@@ -276,7 +273,7 @@ namespace ZENDELIA.Web.Controllers
             lock (PicNameDictionary)
             if (PicNameDictionary.ContainsKey(userkey))
             {
-                PicNameDictionary[userkey] = PicNameDictionary[userkey].ToString() + picName + ".jpg,";
+                PicNameDictionary[userkey] = PicNameDictionary[userkey] + picName + ".jpg,";
             }
             else
             {
@@ -450,9 +447,7 @@ namespace ZENDELIA.Web.Controllers
             lock (PicNameDictionary)
             if (!deleteResult && PicNameDictionary.ContainsKey(userkey))
             {
-                var pNames = PicNameDictionary[userkey].ToString();
-                pNames = pNames.Replace(picName + ",", "");
-                PicNameDictionary[userkey] = PicNameDictionary[userkey].ToString().Replace(picName + ",", "");
+                PicNameDictionary[userkey] = PicNameDictionary[userkey].Replace(picName + ",", "");
             }
             return new EmptyResult();
         }
